@@ -104,8 +104,8 @@ namespace _3DEDXF
       
         /// <summary>
         /// Lays out each frame at the current offset, then advances by its width plus separacion.
-        /// Example: two frames spanning X 0..500 and 100..400 put the second one's original
-        /// coordinates at 700..1000.
+        /// Example: two frames spanning X 0..500 and 100..400 move the second one right by 700, so
+        /// its original coordinates 100..400 are drawn at 800..1100.
         /// </summary>
         public void Porticos(DxfDocument doc2)
         {
