@@ -42,10 +42,7 @@ namespace _3DEDXF.Tests
             int[][] faces = { new[] { 0, 1, 2, 3 }, new[] { 7, 4, 0, 3 }, new[] { 4, 5, 1, 0 },
                               new[] { 6, 7, 3, 2 }, new[] { 5, 6, 2, 1 }, new[] { 7, 6, 5, 4 } };
             List<double[]> expected = faces.SelectMany(f => f.Select(i => new double[] { c[i].X, c[i].Y, c[i].Z })).ToList();
-            List<(string Type, List<double[]> Points)> saved = SaveAndRead(doc);
-            Assert.All(saved, entity => Assert.Equal("3DFACE", entity.Type));
-            Assert.Equal(6, saved.Count);
-            Assert.Equal(expected, saved.SelectMany(entity => entity.Points));
+            AssertSaved(doc, "3DFACE", 6, expected);
         }
 
         [Fact]
@@ -73,10 +70,7 @@ namespace _3DEDXF.Tests
                 Vector2[] corners = { e.p0, e.p1, e.p2, e.p3, e.p4, e.p5, e.p6, e.p7 };
                 expected.AddRange(outlines.SelectMany(o => o.Select(i => new double[] { corners[i].X + frame.Offset, corners[i].Y })));
             }
-            List<(string Type, List<double[]> Points)> saved = SaveAndRead(doc2);
-            Assert.All(saved, entity => Assert.Equal("LWPOLYLINE", entity.Type));
-            Assert.Equal(12, saved.Count);
-            Assert.Equal(expected, saved.SelectMany(entity => entity.Points));
+            AssertSaved(doc2, "LWPOLYLINE", 12, expected);
         }
 
         [Fact]
@@ -98,6 +92,14 @@ namespace _3DEDXF.Tests
                 p4 = new Vector2(x0, 20), p5 = new Vector2(x1, 20), p6 = new Vector2(x1, 320), p7 = new Vector2(x0, 320)
             });
             return frame;
+        }
+
+        private static void AssertSaved(DxfDocument doc, string type, int count, List<double[]> points)
+        {
+            List<(string Type, List<double[]> Points)> saved = SaveAndRead(doc);
+            Assert.All(saved, entity => Assert.Equal(type, entity.Type));
+            Assert.Equal(count, saved.Count);
+            Assert.Equal(points, saved.SelectMany(entity => entity.Points));
         }
 
         /// <summary>
