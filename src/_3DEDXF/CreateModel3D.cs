@@ -104,13 +104,15 @@ namespace _3DEDXF
       
         /// <summary>
         /// Lays out each frame at the current offset, then advances by its width plus separacion.
-        /// Example: two frames spanning X 0..500 and 100..400 move the second one right by 700, so
-        /// its original coordinates 100..400 are drawn at 800..1100.
+        /// Each frame is shifted so that its own minimum X lands on the offset. Example: two frames
+        /// spanning X 0..500 and 100..400 put the second one's original coordinates at 700..1000.
         /// </summary>
         public void Porticos(DxfDocument doc2)
         {
             for (int i = 0; i < data.gripsX.Count; i++)
             {
+                double frameMinX = data.gripsX[i].gripGrupo.SelectMany(g => new[] { g.p0.X, g.p1.X, g.p2.X, g.p3.X, g.p4.X, g.p5.X, g.p6.X, g.p7.X }).DefaultIfEmpty(0).Min();
+                despieceX -= frameMinX;
                 for (int j = 0; j < data.gripsX[i].gripGrupo.Count; j++)
                 {
                 
@@ -160,6 +162,7 @@ namespace _3DEDXF
                                        data.gripsX[i].gripGrupo[j].p4 + data.gripsX[i].gripGrupo[j].p5 + data.gripsX[i].gripGrupo[j].p6 + data.gripsX[i].gripGrupo[j].p7) / 8;   
 
                 }
+                despieceX += frameMinX;
                 // Empty frames leave the offset unchanged, so no blank gap appears for them.
                 if (0 < data.gripsX[i].gripGrupo.Count) despieceX += (maxX - minX) + separacion;
                 minX = 5e+10;
@@ -170,6 +173,8 @@ namespace _3DEDXF
             // applied only along the drawing X axis.
             for (int i = 0; i < data.gripsY.Count; i++)
             {
+                double frameMinY = data.gripsY[i].gripGrupo.SelectMany(g => new[] { g.p0.X, g.p1.X, g.p2.X, g.p3.X, g.p4.X, g.p5.X, g.p6.X, g.p7.X }).DefaultIfEmpty(0).Min();
+                despieceX -= frameMinY;
                 for (int j = 0; j < data.gripsY[i].gripGrupo.Count; j++)
                 {
 
@@ -216,6 +221,7 @@ namespace _3DEDXF
                                        data.gripsY[i].gripGrupo[j].p4 + data.gripsY[i].gripGrupo[j].p5 + data.gripsY[i].gripGrupo[j].p6 + data.gripsY[i].gripGrupo[j].p7) / 8;
                   
                 }
+                despieceX += frameMinY;
                 if (0 < data.gripsY[i].gripGrupo.Count) despieceX += (maxY - minY) + separacion;
                 minY = 5e+10;
                 maxY = -5e+10;

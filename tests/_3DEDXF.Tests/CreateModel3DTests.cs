@@ -52,7 +52,7 @@ namespace _3DEDXF.Tests
             data.gripsX.Add(Frame(0, 500));
             data.gripsX.Add(new GripGrupo());
             data.gripsX.Add(Frame(100, 400));
-            data.gripsY.Add(Frame(0, 30));
+            data.gripsY.Add(Frame(50, 80));
             File.WriteAllText("Data_element.dt", JsonConvert.SerializeObject(data));
 
             CreateModel3D createModel = new CreateModel3D();
@@ -60,9 +60,10 @@ namespace _3DEDXF.Tests
             DxfDocument doc2 = new DxfDocument();
             createModel.Porticos(doc2);
 
-            // The empty frame adds nothing; each other frame moves the next by its width plus 200.
+            // The empty frame adds nothing; each other frame starts its own minimum X 200 past the end
+            // of the last one, so the frame spanning 100..400 is drawn at 700..1000.
             int[][] outlines = { new[] { 0, 1, 2, 3, 0 }, new[] { 4, 5, 6, 7, 4 }, new[] { 0, 1, 5, 4, 0 }, new[] { 3, 2, 6, 7, 3 } };
-            var framesAndOffsets = new[] { (Frame: data.gripsX[0], Offset: 0.0), (Frame: data.gripsX[2], Offset: 700.0), (Frame: data.gripsY[0], Offset: 1200.0) };
+            var framesAndOffsets = new[] { (Frame: data.gripsX[0], Offset: 0.0), (Frame: data.gripsX[2], Offset: 600.0), (Frame: data.gripsY[0], Offset: 1150.0) };
             List<double[]> expected = new List<double[]>();
             foreach (var frame in framesAndOffsets)
             {
