@@ -46,8 +46,8 @@ namespace _3DEDXF
         {
             // Relative path, so the file is looked for in the process working directory; a missing
             // file throws here.
-            r = new StreamReader("Data_element.dt");
-            json = r.ReadToEnd();
+            using (r = new StreamReader("Data_element.dt"))
+                json = r.ReadToEnd();
 
             data = JsonConvert.DeserializeObject<DatosPorticos2D>(json);
 
