@@ -157,9 +157,6 @@ namespace _3DEDXF
                     thisFaceVectors4.Add(data.gripsX[i].gripGrupo[j].p3 + new Vector2(despieceX, 0));
                     doc2.AddEntity(CreateListLine(thisFaceVectors4, 0));
                     thisFaceVectors4.Clear();
-                    
-                    Vector2 average = (data.gripsX[i].gripGrupo[j].p0 + data.gripsX[i].gripGrupo[j].p1 + data.gripsX[i].gripGrupo[j].p2 + data.gripsX[i].gripGrupo[j].p3 +
-                                       data.gripsX[i].gripGrupo[j].p4 + data.gripsX[i].gripGrupo[j].p5 + data.gripsX[i].gripGrupo[j].p6 + data.gripsX[i].gripGrupo[j].p7) / 8;   
 
                 }
                 despieceX += frameMinX;
@@ -216,9 +213,6 @@ namespace _3DEDXF
                     thisFaceVectors4.Add(data.gripsY[i].gripGrupo[j].p3 + new Vector2(despieceX, 0));
                     doc2.AddEntity(CreateListLine(thisFaceVectors4, 0));
                     thisFaceVectors4.Clear();
-
-                    Vector2 average = (data.gripsY[i].gripGrupo[j].p0 + data.gripsY[i].gripGrupo[j].p1 + data.gripsY[i].gripGrupo[j].p2 + data.gripsY[i].gripGrupo[j].p3 +
-                                       data.gripsY[i].gripGrupo[j].p4 + data.gripsY[i].gripGrupo[j].p5 + data.gripsY[i].gripGrupo[j].p6 + data.gripsY[i].gripGrupo[j].p7) / 8;
                   
                 }
                 despieceX += frameMinY;

@@ -19,11 +19,6 @@ namespace netDxf
         {
             return new Vector2(a.X + b.X, a.Y + b.Y);
         }
-
-        public static Vector2 operator /(Vector2 a, double divisor)
-        {
-            return new Vector2(a.X / divisor, a.Y / divisor);
-        }
     }
 
     /// <summary>
