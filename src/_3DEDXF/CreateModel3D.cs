@@ -56,21 +56,21 @@ namespace _3DEDXF
             for (int i = 0; i < data.points3D.Count; i++)
             {
 
-             Vector3 p1 =  data.points3D[i].p0;
-             Vector3 p2 =  data.points3D[i].p1;
-             Vector3 p3 =  data.points3D[i].p2;
-             Vector3 p4 =  data.points3D[i].p3;
-             Vector3 p5 =  data.points3D[i].p4;
-             Vector3 p6 =  data.points3D[i].p5;
-             Vector3 p7 =  data.points3D[i].p6;
-             Vector3 p8 =  data.points3D[i].p7;
+             Vector3 p0 =  data.points3D[i].p0;
+             Vector3 p1 =  data.points3D[i].p1;
+             Vector3 p2 =  data.points3D[i].p2;
+             Vector3 p3 =  data.points3D[i].p3;
+             Vector3 p4 =  data.points3D[i].p4;
+             Vector3 p5 =  data.points3D[i].p5;
+             Vector3 p6 =  data.points3D[i].p6;
+             Vector3 p7 =  data.points3D[i].p7;
 
-                doc.AddEntity(CreateFace(p1, p2, p3, p4));
-                doc.AddEntity(CreateFace(p8, p5, p1, p4));
-                doc.AddEntity(CreateFace(p5, p6, p2, p1));
-                doc.AddEntity(CreateFace(p7, p8, p4, p3));
+                doc.AddEntity(CreateFace(p0, p1, p2, p3));
+                doc.AddEntity(CreateFace(p7, p4, p0, p3));
+                doc.AddEntity(CreateFace(p4, p5, p1, p0));
                 doc.AddEntity(CreateFace(p6, p7, p3, p2));
-                doc.AddEntity(CreateFace(p8, p7, p6, p5));
+                doc.AddEntity(CreateFace(p5, p6, p2, p1));
+                doc.AddEntity(CreateFace(p7, p6, p5, p4));
             }
         }
 
