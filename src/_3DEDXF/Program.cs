@@ -15,14 +15,14 @@ namespace _3DEDXF
 
             // The 3D model and the 2D elevations go into separate documents and are saved
             // separately.
-            DxfDocument answer = new DxfDocument();
-            DxfDocument answer2 = new DxfDocument();
+            DxfDocument model3D = new DxfDocument();
+            DxfDocument elevations = new DxfDocument();
 
             CreateModel3D createModel = new CreateModel3D();
 
             // Model3D loads the data file, so it has to come before Porticos.
-            createModel.Model3D(answer);
-            createModel.Porticos(answer2);
+            createModel.Model3D(model3D);
+            createModel.Porticos(elevations);
 
             System.Windows.Forms.SaveFileDialog save = new System.Windows.Forms.SaveFileDialog();
             System.Windows.Forms.SaveFileDialog save2 = new System.Windows.Forms.SaveFileDialog();
@@ -37,7 +37,7 @@ namespace _3DEDXF
                 if (save.FileName != "")    // If the filename is ok
                 {
                     loop = false;           // To exit the loop
-                    answer.Save(save.FileName);
+                    model3D.Save(save.FileName);
                 }
                 else
                 {
@@ -57,7 +57,7 @@ namespace _3DEDXF
                 if (save2.FileName != "")    // If the filename is ok
                 {
                     loop = false;           // To exit the loop
-                    answer2.Save(save2.FileName);
+                    elevations.Save(save2.FileName);
                 }
                 else
                 {
